@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public static class ParticleSystemExtension
+{
+    public static void EnableEmission(this ParticleSystem particleSystem, bool enabled)
+    {
+        // emission writes through to the particle system, so setting enabled needs no assignment
+        // back.
+        var emission = particleSystem.emission;
+        emission.enabled = enabled;
+    }
+
+    public static float GetEmissionRate(this ParticleSystem particleSystem)
+    {
+        return particleSystem.emission.rate.constantMax;
+    }
+
+    public static void SetEmissionRate(this ParticleSystem particleSystem, float emissionRate)
+    {
+        var emission = particleSystem.emission;
+        // rate is a value copy, so it must be assigned back to take effect.
+        var rate = emission.rate;
+        rate.constantMax = emissionRate;
+        emission.rate = rate;
+    }
+}
