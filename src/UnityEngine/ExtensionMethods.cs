@@ -78,6 +78,7 @@ namespace UnityEngine
 			if(behaviour == null)
 			{
 				Debug.LogError(string.Format("Could not cancel invoke {0} because behaviour is null", methodName));
+				return;
 			}
 
 			// Matches by method name only, whichever behaviour started the call. Keys are

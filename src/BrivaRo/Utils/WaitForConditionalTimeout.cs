@@ -2,6 +2,8 @@ using UnityEngine;
 
 namespace BrivaRo.Utils
 {
+    public delegate bool TimeoutCondition();
+
     public class WaitForConditionalTimeout : CustomYieldInstruction
     {
         TimeoutCondition m_Condition;
