@@ -1,5 +1,5 @@
-// A stand-in for the Unity editor's drawing of serialized fields, which can't run here: the
-// members that the [ReadOnly] drawer calls. Nothing is drawn.
+// A stand-in for the Unity engine, which can't run here: the editor members that the [ReadOnly]
+// drawer calls. Nothing is drawn.
 using System;
 
 namespace UnityEngine
