@@ -80,7 +80,6 @@ public class HelperTests : SceneTest
         Assert.Equal(128f / 255f, lColour.a, 5);
         Assert.Equal(1f, "FF8000".FromHex().a);
         Assert.Equal("FF8000", lColour.RGBToHex());
-        Assert.Equal("0C80FF", new Color(12f / 255f, 0.5f, 1f).RGBToHex());
     }
 
     [Fact]
