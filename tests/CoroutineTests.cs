@@ -25,6 +25,12 @@ public class CoroutineTests : SceneTest
         m_Receiver.InvokeFF("Hit", 0f, 8);
         Assert.Equal(new[] { 7, 8 }, m_Receiver.calls);
         Assert.False(m_Receiver.CheckInvokeFF("Hit"));
+
+        // A behaviour destroyed before its call fires leaves no pending call behind.
+        m_Receiver.InvokeFF("Hit", 1f, 9);
+        Object.Destroy(m_Receiver.gameObject);
+        RunFrames(3);
+        Assert.False(m_Receiver.CheckInvokeFF("Hit"));
     }
 
     [Fact]
@@ -45,6 +51,13 @@ public class CoroutineTests : SceneTest
         Assert.False(m_Receiver.CheckInvokeFF("Hit"));
         RunFrames(3);
         Assert.Empty(m_Receiver.calls);
+
+        // Cancelling by name also stops a call that another behaviour started.
+        Receiver lOther = new GameObject("Other").AddComponent<Receiver>();
+        lOther.InvokeFF("Hit", 1f, 2);
+        m_Receiver.CancelInvokeFF("Hit");
+        RunFrames(3);
+        Assert.Empty(lOther.calls);
     }
 
     [Fact]

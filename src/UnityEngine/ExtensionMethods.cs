@@ -9,10 +9,12 @@ namespace UnityEngine
 	{
 		public string method;
 		public IEnumerator enumerator;
-		public InvokeObject(string method, IEnumerator enumerator)
+		public MonoBehaviour behaviour;
+		public InvokeObject(string method, IEnumerator enumerator, MonoBehaviour behaviour)
 		{
 			this.method = method;
 			this.enumerator = enumerator;
+			this.behaviour = behaviour;
 		}
 	};
 
@@ -24,7 +26,8 @@ namespace UnityEngine
 	{
 		/// <summary>
 		/// Shared by every behaviour. An entry leaves the table when its call fires or is
-		/// cancelled.
+		/// cancelled. A call whose behaviour is destroyed or deactivated stops with it and no
+		/// longer counts as pending.
 		/// </summary>
 		private static Dictionary<int, InvokeObject> _invokeHandles = new Dictionary<int, InvokeObject>();
 		private static int _handleIdx = 0;
@@ -44,7 +47,7 @@ namespace UnityEngine
 				// Registered before StartCoroutine because a zero delay fires the call and removes
 				// the handle inside StartCoroutine. Adding afterwards would leave an entry that
 				// never gets removed.
-				_invokeHandles.Add( handle, new InvokeObject(method, enumerator) );
+				_invokeHandles.Add( handle, new InvokeObject(method, enumerator, behaviour) );
 				behaviour.StartCoroutine( enumerator );
 			}
 			else
@@ -62,7 +65,7 @@ namespace UnityEngine
 			{
 				int handle = _handleIdx++;
 				var enumerator = behaviour._invokeFrame(method, delay, handle, options);
-				_invokeHandles.Add( handle, new InvokeObject(method, enumerator) );
+				_invokeHandles.Add( handle, new InvokeObject(method, enumerator, behaviour) );
 				behaviour.StartCoroutine( enumerator );
 			}
 			else
@@ -81,8 +84,9 @@ namespace UnityEngine
 				return;
 			}
 
-			// Matches by method name only, whichever behaviour started the call. Keys are
-			// collected first because removing entries while iterating the dictionary throws.
+			// Matches by method name only, whichever behaviour started the call, and stops it on
+			// that behaviour. Keys are collected first because removing entries while iterating
+			// the dictionary throws.
 			List<int> handleKeys = new List<int>();
 			
 			foreach(var key in _invokeHandles)
@@ -95,17 +99,19 @@ namespace UnityEngine
 			
 			for(int i=0;i<handleKeys.Count;i++)
 			{
-				behaviour.StopCoroutine( _invokeHandles[handleKeys[i]].enumerator );
+				MonoBehaviour owner = _invokeHandles[handleKeys[i]].behaviour;
+				if(owner != null)
+					owner.StopCoroutine( _invokeHandles[handleKeys[i]].enumerator );
 				_invokeHandles.Remove(handleKeys[i]);
 			}
 		}
 
 		public static bool CheckInvokeFF( this MonoBehaviour behaviour, string methodName )
 		{
-			// True while any behaviour has a pending call with this name.
+			// True while any live, active behaviour has a pending call with this name.
 			foreach(var key in _invokeHandles)
 			{
-				if(key.Value.method == methodName)
+				if(key.Value.method == methodName && key.Value.behaviour != null && key.Value.behaviour.gameObject.activeInHierarchy)
 				{
 					return true;
 				}
@@ -156,7 +162,6 @@ namespace UnityEngine
 				yield return new WaitForSeconds(delay);
 			}
 
-			// The call is skipped for a destroyed behaviour, but the handle is removed either way.
 			if( behaviour != null )
 			{
 				_invoke(behaviour, method, options);

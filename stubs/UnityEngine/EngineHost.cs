@@ -105,10 +105,11 @@ namespace UnityEngine
             m_Routine = routine;
         }
 
-        // What the routine last yielded decides whether it goes on in this frame.
+        // What the routine last yielded decides whether it goes on in this frame. As in Unity, a
+        // routine ends when its behaviour is destroyed or its GameObject made inactive.
         internal void Step()
         {
-            if (m_Owner == null)
+            if (m_Owner == null || !m_Owner.gameObject.activeInHierarchy)
                 m_Done = true;
             if (m_Done
                 || (m_Waiting is WaitForSeconds wait && Time.s_Time - m_WaitStart < wait.m_Seconds)
