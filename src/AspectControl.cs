@@ -22,11 +22,11 @@ public class AspectControl : SingletonMonoBehaviour<AspectControl>
         // always at least 1.
         if (Screen.height > Screen.width)
         {
-            m_ScreenAspect = (float)Screen.height / (float)Screen.width;
+            m_ScreenAspect = (float)Screen.height / Screen.width;
         }
         else
         {
-            m_ScreenAspect = (float)Screen.width / (float)Screen.height;
+            m_ScreenAspect = (float)Screen.width / Screen.height;
         }
 
         // Maps 4:3 to 0 and 16:9 to 1: 2.25 * (16/9 - 4/3) = 2.25 * 4/9 = 1. Narrower screens

@@ -74,7 +74,7 @@ public static class Dictionary_Extensions
                     return metaDataObj[key];
 
                 bool flag;
-                if (!bool.TryParse((string) metaDataObj[key].ToString(), out flag))
+                if (!bool.TryParse(metaDataObj[key].ToString(), out flag))
                     return defaultValue;
                 
                 return (TValue)(object)flag;
@@ -82,7 +82,7 @@ public static class Dictionary_Extensions
             if (typeof(TValue) == typeof(int))
             {
                 int value;
-                if (!int.TryParse((string) metaDataObj[key].ToString(), out value))
+                if (!int.TryParse(metaDataObj[key].ToString(), out value))
                     return defaultValue;
                 
                 return (TValue)(object)value;
