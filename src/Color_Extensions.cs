@@ -10,7 +10,7 @@ public static class Color_Extensions
     {
         if (colour.Length != 6 && colour.Length != 8)
         {
-            Debug.LogError(("Invalid hex string " + colour));
+            Debug.LogError("Invalid hex string " + colour);
             return Color.black;
         }
 
@@ -53,8 +53,7 @@ public static class Color_Extensions
 
 
         // rounding should be fixing hexes
-        string hex = string.Format("{0}{1}{2}{3}{4}{5}",hex1, hex2, hex3, hex4, hex5, hex6);
-        return hex;
+        return string.Format("{0}{1}{2}{3}{4}{5}",hex1, hex2, hex3, hex4, hex5, hex6);
     }
 
     private static int HexToInt(char hexChar)
